@@ -10,6 +10,7 @@ CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 Scenes.Register();
 Application.LoadLevel("LevelSelect");
 Engine.Frame();
+Engine.Frame();
 Print();
 for (string line; (line = Console.ReadLine()) != null;)
 {
