@@ -128,7 +128,7 @@ namespace UnityEngine
             touching = now;
         }
 
-        internal static IEnumerable<Collider2D> Colliders() => Live().SelectMany(o => o.components.OfType<Collider2D>().ToArray());
+        internal static IEnumerable<Collider2D> Colliders() => Live().SelectMany(o => o.components.OfType<Collider2D>());
 
         internal static bool Overlaps(Collider2D c, Vector2 centre, Vector2 size)
         {
