@@ -58,7 +58,7 @@ namespace UnityEngine
                     routines.Remove(routine);
                     Resume(routine);
                 }
-            foreach (var o in doomed.ToArray())
+            foreach (var o in doomed)
                 Remove(o);
             doomed.Clear();
             if (Application.loading != null)
