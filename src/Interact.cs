@@ -27,7 +27,7 @@ public class Interact : MonoBehaviour {
         
         // Release runs before the follow step, so an item dropped this frame is checked at the
         // tray and not moved again.
-        if(Input.GetMouseButtonUp(0))
+        if(Input.GetMouseButtonUp(0) && followMouse)
         {
             CheckTray();
             followMouse = false;

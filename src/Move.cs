@@ -141,6 +141,7 @@ public class Move : MonoBehaviour {
     IEnumerator Win()
     {
         yield return new WaitForSeconds(1f);
+        counter = 0;
         Application.LoadLevel("LevelSelect");
     }
 

@@ -112,6 +112,7 @@ public class MoveWave : MonoBehaviour {
     IEnumerator Win()
     {
         yield return new WaitForSeconds(1f);
+        counter = 0;
         Application.LoadLevel("Win");
     }
 

@@ -98,6 +98,7 @@ public class MoveWaveChild : MonoBehaviour {
             (dadCode).ActiveOff();
         }
         yield return new WaitForSeconds(1f);
+        counter = 0;
         Application.LoadLevel("Win");
     }
 }

@@ -50,6 +50,7 @@ public class Receiving : MonoBehaviour {
     IEnumerator Win()
     {
         yield return new WaitForSeconds(1f);
+        counter = 0;
         Application.LoadLevel("Win");
     }
 }

@@ -13,7 +13,7 @@ public class GameTests
 {
     public GameTests()
     {
-        // The scripts' static arrival counters are never reset by the game; each test starts from zero.
+        // The scripts' static arrival counters are reset only by a win; each test starts from zero.
         foreach (var script in new[] { typeof(Move), typeof(MoveWave), typeof(MoveWaveChild), typeof(Receiving) })
             script.GetField("counter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         Scenes.Register();
@@ -57,6 +57,20 @@ public class GameTests
     {
         Input.buttonUp = true;
         Frames(1);
+    }
+
+    /// <summary>Plays level twice after setUp: counting frames in it goes on, winning frames later the won scene is up.</summary>
+    static void PlayTwice(string level, Action setUp, int counting, int winning, string won)
+    {
+        for (int play = 0; play < 2; play++)
+        {
+            Load(level);
+            setUp();
+            Frames(counting);
+            Assert.Equal(level, Scene);
+            Frames(winning);
+            Assert.Equal(won, Scene);
+        }
     }
 
     static GameObject Block(float x, float y, float width)
@@ -121,6 +135,16 @@ public class GameTests
         Assert.Equal(new Vector3(0, -3.5f, 0), Find("Block(Clone)").transform.position);
         Assert.Equal(0, ObjectCounter.get.objectMax[0]);
         Assert.Equal("x 0", Find("BlockButton").GetComponent<Text>().text);
+        // A release elsewhere leaves the item on the tray; another stock button refunds it once.
+        Point(5, 3);
+        Press();
+        Release();
+        Assert.NotNull(Find("Block(Clone)"));
+        Point(-4, -3.5f);
+        Press();
+        Release();
+        Frames(1);
+        Assert.Equal("x 1", Find("BlockButton").GetComponent<Text>().text);
     }
 
     [Fact]
@@ -172,11 +196,7 @@ public class GameTests
     [Fact]
     public void ThirdShotArrivingCompletesLevel1AndReturnsToTheMap()
     {
-        Load("Level1");
-        Frames(420);
-        Assert.Equal("Level1", Scene);
-        Frames(90);
-        Assert.Equal("LevelSelect", Scene);
+        PlayTwice("Level1", () => { }, 420, 90, "LevelSelect");
         Assert.Equal(1, LevelSelect.get.levelComplete[0]);
     }
 
@@ -238,6 +258,12 @@ public class GameTests
         Assert.Equal("Level2", Scene);
         Frames(90);
         Assert.Equal("Win", Scene);
+        // With counterMax 1 the first arrival is counted and the next wins, on a replay too.
+        PlayTwice("Level2", () =>
+        {
+            Find("Transmitter").GetComponent<Transmit>().signal.GetComponent<MoveWave>().counterMax = 1;
+            Find("WaveShot(Clone)").GetComponent<MoveWave>().counterMax = 1;
+        }, 210, 150, "Win");
     }
 
     [Fact]
@@ -287,6 +313,13 @@ public class GameTests
         Assert.Equal("Level3", Scene);
         Frames(150);
         Assert.Equal("Win", Scene);
+        // Leader and follower both count their first arrival and win at the next, on a replay too.
+        PlayTwice("Level3", () =>
+        {
+            Find("Transmitter").GetComponent<Transmit>().signal.GetComponent<Receiving>().counterMax = 1;
+            Find("Leader(Clone)").GetComponent<Receiving>().counterMax = 1;
+            Find("Follower").GetComponent<MoveWaveChild>().counterMax = 1;
+        }, 300, 180, "Win");
     }
 
     [Fact]
