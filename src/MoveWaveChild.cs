@@ -85,7 +85,7 @@ public class MoveWaveChild : MonoBehaviour {
         MoveParent dadCode = daddy.GetComponent<MoveParent>();
         if (dadCode != null)
         {
-            (dadCode).ActiveOff();
+            dadCode.ActiveOff();
         }
         yield return new WaitForSeconds(1f);
         Destroy(this.gameObject);
@@ -95,7 +95,7 @@ public class MoveWaveChild : MonoBehaviour {
         MoveParent dadCode = daddy.GetComponent<MoveParent>();
         if (dadCode != null)
         {
-            (dadCode).ActiveOff();
+            dadCode.ActiveOff();
         }
         yield return new WaitForSeconds(1f);
         counter = 0;
