@@ -45,7 +45,6 @@ public class CreateButton : MonoBehaviour
 
     void CreateObject()
     {
-        Ray ray = Camera.main.ScreenPointToRay(ObjectCounter.get.trayPosition);
         // A zero direction casts the 1x1 box in place, so this only finds whatever already sits on
         // the tray.
         RaycastHit2D hit = Physics2D.BoxCast(ObjectCounter.get.trayPosition, Vector2.one, 0, Vector3.zero);

@@ -54,7 +54,6 @@ public class Interact : MonoBehaviour {
 
     void CheckTray()
     {
-        Ray ray = Camera.main.ScreenPointToRay(trayPosition);
         RaycastHit2D hit = Physics2D.BoxCast(trayPosition, Vector2.one, 0, Vector3.zero);
         
         // Restocks only when the box cast at the tray hits this item's own collider.
